@@ -1,5 +1,4 @@
 using MyApp.Application.Features.ArticleFeatures.Projections;
-using MyApp.Application.Features.ComandesCompraFeatures.Projections;
 using MyApp.ComandesCompra.StdGridPlugin.Controllers;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 

@@ -121,18 +121,18 @@ public class LlistarComandesCompraPerProveidors : LlistarComandesCompraPerProvei
             comboBuilder.OpenComponent<AdsComboBox<ProveidorMinimalRes, ProveidorMinimalRes>>(0);
             comboBuilder.AddAttribute(1, "id", "deproveidor_combobox");
             comboBuilder.AddComponentParameter(2, "Data", Controller.ProveidorsDataSource);
-            comboBuilder.AddComponentParameter(3, "OnDropDownOpenedChanged",
+            comboBuilder.AddComponentParameter(3, "DropDownVisibleChanged",
                 EventCallback.Factory.Create<bool>(this, (bool value) => Controller.OnDropDownProveidorVisibleChangedAsync(value)));
             // The format placeholders fill in order from the columns in BuildProveidorColumns.
             // Reordering those columns swaps code and name in the displayed text.
-            comboBuilder.AddComponentParameter(4, "CustomDataFormatString", "{0} {1}");
+            comboBuilder.AddComponentParameter(4, "TextFieldFormatString", "{0} {1}");
             comboBuilder.AddComponentParameter(5, "Value", Controller.FilterDto.ProveidorIni);
             comboBuilder.AddComponentParameter(6, "ValueChanged",
                 EventCallback.Factory.Create<ProveidorMinimalRes>(this, (ProveidorMinimalRes value) => Controller.FilterDto.ProveidorIni = value));
             // The value expression ties the combo to the FilterDto member so the form can report
             // validation against that field. It must point at the same member the ValueChanged
             // handler writes.
-            comboBuilder.AddComponentParameter(7, "ValueExpression",
+            comboBuilder.AddComponentParameter(7, "Expression",
                 (Expression<Func<ProveidorMinimalRes>>)(() => Controller.FilterDto.ProveidorIni));
             comboBuilder.AddComponentParameter(8, "Columns", (RenderFragment)BuildProveidorColumns);
             comboBuilder.CloseComponent();
@@ -148,15 +148,15 @@ public class LlistarComandesCompraPerProveidors : LlistarComandesCompraPerProvei
             comboBuilder.OpenComponent<AdsComboBox<ProveidorMinimalRes, ProveidorMinimalRes>>(0);
             comboBuilder.AddAttribute(1, "id", "aproveidor_combobox");
             comboBuilder.AddComponentParameter(2, "Data", Controller.ProveidorsDataSource);
-            comboBuilder.AddComponentParameter(3, "OnDropDownOpenedChanged",
+            comboBuilder.AddComponentParameter(3, "DropDownVisibleChanged",
                 EventCallback.Factory.Create<bool>(this, (bool value) => Controller.OnDropDownProveidorVisibleChangedAsync(value)));
-            comboBuilder.AddComponentParameter(4, "CustomDataFormatString", "{0} {1}");
+            comboBuilder.AddComponentParameter(4, "TextFieldFormatString", "{0} {1}");
             comboBuilder.AddComponentParameter(5, "Value", Controller.FilterDto.ProveidorFi);
             comboBuilder.AddComponentParameter(6, "ValueChanged",
                 EventCallback.Factory.Create<ProveidorMinimalRes>(this, (ProveidorMinimalRes value) => Controller.FilterDto.ProveidorFi = value));
             // Same binding as the start supplier, but it targets ProveidorFi. Keep Value,
             // ValueChanged and ValueExpression on the same member.
-            comboBuilder.AddComponentParameter(7, "ValueExpression",
+            comboBuilder.AddComponentParameter(7, "Expression",
                 (Expression<Func<ProveidorMinimalRes>>)(() => Controller.FilterDto.ProveidorFi));
             comboBuilder.AddComponentParameter(8, "Columns", (RenderFragment)BuildProveidorColumns);
             comboBuilder.CloseComponent();
@@ -338,7 +338,7 @@ public class LlistarComandesCompraPerProveidors : LlistarComandesCompraPerProvei
         builder.AddComponentParameter(5, "Value", filterContext.FilterCriteria);
         builder.AddComponentParameter(6, "ValueChanged",
             EventCallback.Factory.Create<CriteriaOperator>(this, (CriteriaOperator value) => filterContext.FilterCriteria = value));
-        builder.AddComponentParameter(7, "ValueExpression",
+        builder.AddComponentParameter(7, "Expression",
             (Expression<Func<CriteriaOperator>>)(() => filterContext.FilterCriteria));
         builder.CloseComponent();
     };

@@ -9,14 +9,12 @@ using MyApp.BlazorComponents;
 using MyApp.BlazorServer.Abstractions.Models;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Common;
-using MyApp.Common.Data.Models;
 using MyApp.Common.Wrapper;
 using MyApp.ComandesCompra.StdGridPlugin.Data.Responses;
 using MyApp.ComandesCompra.StdGridPlugin.Data.Models;
 using MyApp.ComandesCompra.StdGridPlugin.Facades;
 using MyApp.ComandesCompra.StdSharedPlugin.App.Translations;
 using MyApp.ComandesCompra.StdSharedPlugin.Data.Requests;
-using MyApp.Domain.AggregatesModel.ComandaCompraAggregate;
 using System.Linq;
 using System.Net.Http;
 using MyApp.Application.Features.ExerciciFeatures.Projections;
@@ -25,12 +23,10 @@ using MyApp.Application.Infrastructure.Services;
 using MyApp.Common.Services;
 using Microsoft.Extensions.Primitives;
 using System.Data.Common;
-using DevExpress.Blazor.Internal;
 using MyApp.Application.Infrastructure.Auth;
 using MyApp.Application.Features.SessioFeatures.Projections;
 using MyApp.Common.Enums;
 using MyApp.Application.Features.ArticleFeatures.Projections;
-using MyApp.ComandesCompra.StdSharedPlugin.Data.Responses;
 
 namespace MyApp.ComandesCompra.StdGridPlugin.Controllers;
 

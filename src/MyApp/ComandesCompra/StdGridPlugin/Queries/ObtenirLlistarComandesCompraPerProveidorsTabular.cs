@@ -13,7 +13,6 @@ using MediatR;
 
 using Dotnetsvcs.DbCtx.Abstractions;
 using Dotnetsvcs.DbCtx.Abstractions.Transactions;
-using Dotnetsvcs.Svc.Abstractions;
 using MyApp.ComandesCompra.StdSharedPlugin.App.Translations;
 using Microsoft.Extensions.Logging;
 using MyApp.Application.Features.ComandaCompraFeatures.Specifications;

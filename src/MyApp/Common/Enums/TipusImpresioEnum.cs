@@ -1,0 +1,8 @@
+namespace MyApp.Common.Enums
+{
+    public enum TipusImpresioEnum
+    {
+        Pantalla,
+        Impressora
+    }
+}

@@ -1,0 +1,7 @@
+namespace MyApp.Common.Services
+{
+    public interface IEntityPkeysSvc
+    {
+        IReadOnlyList<string> GetEntityPkeys(string entityName);
+    }
+}
