@@ -37,13 +37,11 @@ public class ComandaCompraGridTests : TestHost
     }
 
     [Fact]
-    public void Another_series_is_kept_for_the_next_reload()
+    public void Another_series_reloads_the_grid()
     {
         var cut = RenderGrid();
 
         Pick(cut, "#serie_combobox", "Sèrie B");
-        Assert.Equal(6, Rows(cut).Count);
-        Pick(cut, "#exercici_combobox", "2026");
 
         Assert.Equal([2, 1], Rows(cut));
     }

@@ -213,10 +213,13 @@ public class ComandaCompraGridController : IComandaCompraGridController
         // Deletion only marks the row and opens the confirmation popup; the delete itself runs in
         // OnAcceptEliminarModelAsync.
         var pkeys = GetPkeyValues(model);
+        // The key values follow the grid's key field order, so KeyDoc is taken by its name's position.
+        var keyDocIndex = GridRef?.KeyFieldNames.ToList().IndexOf(nameof(ComandaCompraPkeysReq.KeyDoc)) ?? -1;
+        if (keyDocIndex < 0) return;
         ComandaCompraPkeysReq =
         new ComandaCompraPkeysReq
         {
-            KeyDoc = (int)pkeys[0]!
+            KeyDoc = (int)pkeys[keyDocIndex]!
         };
         SetUIFlags(this.IsLoadingGrid, mostrarEliminarModelPopupVisible: true);
         await Task.CompletedTask;
@@ -264,8 +267,9 @@ public class ComandaCompraGridController : IComandaCompraGridController
         await Task.CompletedTask;
         if (serie != null)
         {
-            // Changing the series only stores it; the grid keeps its rows until the next reload.
             FilterDto.Serie = serie;
+            // Changing the series reloads the grid straight away, as the exercise does.
+            await InitGridAsync();
         }
     }
 
