@@ -155,7 +155,7 @@ public class LlistarComandesCompraPerProveidors : LlistarComandesCompraPerProvei
             comboBuilder.AddComponentParameter(6, "ValueChanged",
                 EventCallback.Factory.Create<ProveidorMinimalRes>(this, (ProveidorMinimalRes value) => Controller.FilterDto.ProveidorFi = value));
             // Same binding as the start supplier, but it targets ProveidorFi. Keep Value,
-            // ValueChanged and ValueExpression on the same member.
+            // ValueChanged and Expression on the same member.
             comboBuilder.AddComponentParameter(7, "Expression",
                 (Expression<Func<ProveidorMinimalRes>>)(() => Controller.FilterDto.ProveidorFi));
             comboBuilder.AddComponentParameter(8, "Columns", (RenderFragment)BuildProveidorColumns);

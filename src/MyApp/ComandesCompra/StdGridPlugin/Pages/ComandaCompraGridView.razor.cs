@@ -25,11 +25,11 @@ namespace MyApp.ComandesCompra.StdGridPlugin.Pages
 
             // The reloadSettings query parameter is optional; without it ReloadSettings stays
             // false.
-            if (queryStrings.TryGetValue("reloadSettings", out var _reloadSettings))
+            if (queryStrings.TryGetValue("reloadSettings", out var reloadSettings))
             {
                 // Convert.ToBoolean accepts only "true" or "false" in any case, and throws
                 // FormatException for any other text.
-                ReloadSettings = Convert.ToBoolean((string)_reloadSettings);
+                ReloadSettings = Convert.ToBoolean(reloadSettings);
             }
         }
 
